@@ -7,11 +7,6 @@ using System.Drawing;
 namespace DSK_CON
 {
     /// <summary>
-    /// 执行删除动作之前的操作
-    /// </summary>
-    /// 
-    public delegate bool PreRemoveTab(int index);
-    /// <summary>
     /// 带关闭按钮的自绘Tab控件
     /// </summary>
     /// 
@@ -266,10 +261,8 @@ namespace DSK_CON
         protected Rectangle GetImageRect(Rectangle rcBound,int nWidth,int nHeight)
         {
             Rectangle rcTemp = new Rectangle(rcBound.X, rcBound.Y, nWidth, nHeight);          
-            // The offset adds rcBound.Y a second time, so the final Y is 2·rcBound.Y plus half the
-            // spare height. With Y=2, height 20 and an image 16 high, the result is 6. The X
-            // offset of 1 adds a one-pixel left margin.
-            rcTemp.Offset(1,rcBound.Y+( rcBound.Height - nHeight )/ 2);
+            // The X offset of 1 adds a one-pixel left margin; the image is centred vertically.
+            rcTemp.Offset(1,( rcBound.Height - nHeight )/ 2);
             return rcTemp;
         }
         /// <summary>
