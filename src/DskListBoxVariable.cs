@@ -78,6 +78,18 @@ namespace DSK_CON
 
         }
 
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            base.OnMouseClick(e);
+            int nIndex = IndexFromPoint(e.Location);
+            // As in OnMouseMove, the point must lie in the item's own rectangle.
+            if (nIndex != -1 && nIndex < Items.Count && GetItemRectangle(nIndex).Contains(e.Location))
+            {
+                DskListBoxVariableItem item = (DskListBoxVariableItem)Items[nIndex];
+                item.DoClickEvent(this, nIndex);
+            }
+        }
+
         protected void ReDrawItem(int nIndex)
         {
             Rectangle rc = GetItemRectangle(nIndex);

@@ -115,5 +115,28 @@ namespace DSK_CON.Tests
                 Assert.False(plain.bHot);
             }
         }
+
+        [Fact]
+        public void AClickReachesTheItemUnderThePointerOnly()
+        {
+            DskListBoxVariable lb = new DskListBoxVariable();
+            lb.SetBounds(0, 0, 150, 200);
+            TallItem first = new TallItem();
+            TallItem second = new TallItem();
+            lb.Items.Add(first);
+            lb.Items.Add(second);
+            using (Form form = Ui.Show(lb))
+            {
+                Ui.Click(lb, Middle(lb.GetItemRectangle(1)));
+                Assert.Equal(1, second.nClicked);
+                Assert.Same(lb, second.clickedBy);
+                Assert.Equal(-1, first.nClicked);
+
+                second.nClicked = -1;
+                Ui.Click(lb, new Point(10, lb.GetItemRectangle(1).Bottom + 20));
+                Assert.Equal(-1, first.nClicked);
+                Assert.Equal(-1, second.nClicked);
+            }
+        }
     }
 }
