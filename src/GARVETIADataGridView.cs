@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Dsk4Cfg;
+using DSK_CON.Sort;
 
 namespace DSK_CON
 {
@@ -28,6 +29,7 @@ namespace DSK_CON
         protected EventHandler m_eventSelection;
         protected MenuItem m_menuItemSelection;
         private int m_nSortColumn;
+        private DskSortType[] m_sortTypes;
 
         protected List<MenuItem> m_userMenu;
 
@@ -268,8 +270,53 @@ namespace DSK_CON
             ColumnHeadersHeight = CfgColor.RowHeight;
         }
 
+        /// <summary>
+        /// Keeps one sort type per column by index; those columns are then sorted by a left click
+        /// on their header, through the comparers of DSK_CON.Sort.
+        /// </summary>
         public void ChangeSortOrder(DSK_CON.Sort.DskSortType[] types)
         {
+            m_sortTypes = types;
+            for (int i = 0; i < types.Length && i < Columns.Count; i++)
+            {
+                Columns[i].SortMode = DataGridViewColumnSortMode.Programmatic;
+            }
+        }
+
+        protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
+        {
+            base.OnColumnHeaderMouseClick(e);
+            // Columns past the end of the array keep the grid's own sorting.
+            if (m_sortTypes == null || e.Button != MouseButtons.Left || e.ColumnIndex < 0 || e.ColumnIndex >= m_sortTypes.Length)
+            {
+                return;
+            }
+            DataGridViewColumn col = Columns[e.ColumnIndex];
+            // Ascending first, the other way on the next click of the same column.
+            SortOrder order = SortOrder.Ascending;
+            if (SortColumnIndex == e.ColumnIndex && col.HeaderCell.SortGlyphDirection == SortOrder.Ascending)
+            {
+                order = SortOrder.Descending;
+            }
+            System.Collections.IComparer comparer;
+            switch (m_sortTypes[e.ColumnIndex])
+            {
+                case DskSortType.Sort_Int16:
+                    comparer = new DataGridRowComparerInt16(order, e.ColumnIndex);
+                    break;
+                case DskSortType.Sort_Int:
+                    comparer = new DataGridRowComparerInt(order, e.ColumnIndex);
+                    break;
+                case DskSortType.Sort_Double:
+                    comparer = new DataGridRowComparerDouble(order, e.ColumnIndex);
+                    break;
+                default:
+                    comparer = new DataGridRowComparer(order, e.ColumnIndex);
+                    break;
+            }
+            Sort(comparer);
+            SortColumnIndex = e.ColumnIndex;
+            col.HeaderCell.SortGlyphDirection = order;
         }
 
         #endregion

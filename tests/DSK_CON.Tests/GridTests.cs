@@ -112,5 +112,71 @@ namespace DSK_CON.Tests
             Assert.False(gv.RemoveMenuItem(mine));
             Assert.Null(Find(gv.GetCellMenu(0, 0), "Export"));
         }
+
+        private static string[] Column(DataGridView gv, int nColumn)
+        {
+            string[] values = new string[gv.Rows.Count];
+            for (int i = 0; i < values.Length; i++)
+            {
+                values[i] = Convert.ToString(gv.Rows[i].Cells[nColumn].Value);
+            }
+            return values;
+        }
+
+        [Fact]
+        public void AHeaderClickSortsByTheColumnsTypeThenReversesAndShowsTheArrow()
+        {
+            GARVETIADataGridView gv = NewGrid();
+            gv.ChangeSortOrder(new[] { DskSortType.Sort_String, DskSortType.Sort_Int });
+            using (Form form = Ui.Show(gv))
+            {
+                Rectangle rcHead = gv.GetCellDisplayRectangle(1, -1, false);
+                Rectangle rcArrow = new Rectangle(rcHead.X + 1, rcHead.Y + 2, rcHead.Height * 2 / 3, rcHead.Height - 4);
+                Assert.False(Ui.Any(Ui.Capture(gv), rcArrow, Dark));
+
+                Ui.Click(gv, new Point(rcHead.X + rcHead.Width / 2, rcHead.Y + rcHead.Height / 2));
+                Assert.Equal(new[] { "2", "9", "10" }, Column(gv, 1));
+                Assert.Equal(1, gv.SortColumnIndex);
+                Assert.Equal(SortOrder.Ascending, gv.Columns[1].HeaderCell.SortGlyphDirection);
+                Assert.True(Ui.Any(Ui.Capture(gv), rcArrow, Dark));
+
+                Ui.Click(gv, new Point(rcHead.X + rcHead.Width / 2, rcHead.Y + rcHead.Height / 2));
+                Assert.Equal(new[] { "10", "9", "2" }, Column(gv, 1));
+                Assert.Equal(SortOrder.Descending, gv.Columns[1].HeaderCell.SortGlyphDirection);
+
+                rcHead = gv.GetCellDisplayRectangle(0, -1, false);
+                Ui.Click(gv, new Point(rcHead.X + rcHead.Width / 2, rcHead.Y + rcHead.Height / 2));
+                Assert.Equal(new[] { "apple", "fig", "pear" }, Column(gv, 0));
+                Assert.Equal(0, gv.SortColumnIndex);
+
+                Assert.Equal(DataGridViewColumnSortMode.Automatic, gv.Columns[2].SortMode);
+                rcHead = gv.GetCellDisplayRectangle(2, -1, false);
+                Ui.Click(gv, new Point(rcHead.X + rcHead.Width / 2, rcHead.Y + rcHead.Height / 2));
+                Assert.Equal(new[] { "a", "b", "c" }, Column(gv, 2));
+                Assert.Same(gv.Columns[2], gv.SortedColumn);
+            }
+        }
+
+        [Fact]
+        public void ComparersBreakTiesByTheFirstColumnSkipNullsAndReverse()
+        {
+            DataGridView gv = new DataGridView();
+            gv.Columns.Add("id", "Id");
+            gv.Columns.Add("value", "Value");
+            gv.Rows.Add("b", "x");
+            gv.Rows.Add("a", "x");
+            gv.Rows.Add("c", null);
+            gv.Rows.Add("d", "10.5");
+            gv.Rows.Add("e", "9");
+            DataGridViewRow b = gv.Rows[0], a = gv.Rows[1], empty = gv.Rows[2], ten = gv.Rows[3], nine = gv.Rows[4];
+
+            Assert.True(new DataGridRowComparer(SortOrder.Ascending, 1).Compare(b, a) > 0);
+            Assert.Equal(0, new DataGridRowComparer(SortOrder.Ascending, 1).Compare(empty, a));
+            Assert.True(new DataGridRowComparer(SortOrder.Ascending, 1).Compare(ten, nine) < 0);
+            Assert.True(new DataGridRowComparer(SortOrder.Descending, 1).Compare(b, a) < 0);
+
+            Assert.True(new DataGridRowComparerDouble(SortOrder.Ascending, 1).Compare(ten, nine) > 0);
+            Assert.True(new DataGridRowComparerDouble(SortOrder.Descending, 1).Compare(ten, nine) < 0);
+        }
     }
 }
