@@ -287,7 +287,7 @@ namespace DSK_CON
         {
             base.OnColumnHeaderMouseClick(e);
             // Columns past the end of the array keep the grid's own sorting.
-            if (m_sortTypes == null || e.Button != MouseButtons.Left || e.ColumnIndex < 0 || e.ColumnIndex >= m_sortTypes.Length)
+            if (m_sortTypes == null || e.Button != MouseButtons.Left || e.ColumnIndex >= m_sortTypes.Length)
             {
                 return;
             }
