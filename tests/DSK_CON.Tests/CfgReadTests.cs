@@ -14,12 +14,6 @@ namespace DSK_CON.Tests
             return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
         }
 
-        private static string ErrorLog()
-        {
-            string strFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "error.log");
-            return File.Exists(strFile) ? File.ReadAllText(strFile) : "";
-        }
-
         [Fact]
         public void ValueSetSavedAndOpenedAgainReadsBack()
         {
@@ -44,15 +38,15 @@ namespace DSK_CON.Tests
             string strFile = TempFile();
             File.WriteAllText(strFile, "<cfgroot><Value>");
             CfgRead cfg = new CfgRead();
-            int nLength = ErrorLog().Length;
+            int nLength = Ui.ErrorLog().Length;
 
             Assert.False(cfg.Open(strFile));
-            string strLog = ErrorLog().Substring(nLength);
+            string strLog = Ui.ErrorLog().Substring(nLength);
             Assert.Contains("XmlException", strLog);
 
             cfg.LoadDefault();
             Assert.False(cfg.SaveTo(Path.Combine(strFile, "no", "dir.xml")));
-            Assert.Contains("DirectoryNotFoundException", ErrorLog().Substring(nLength + strLog.Length));
+            Assert.Contains("DirectoryNotFoundException", Ui.ErrorLog().Substring(nLength + strLog.Length));
         }
 
         private static DataGridView NewGrid(int nColumns)

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -9,22 +8,16 @@ namespace DSK_CON.Tests
 {
     public class HelperTests
     {
-        private static string ErrorLog()
-        {
-            string strFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "error.log");
-            return File.Exists(strFile) ? File.ReadAllText(strFile) : "";
-        }
-
         [Fact]
         public void ExecuteFileStartsAProgramOrLogsWhyNot()
         {
             Assert.True(DskShell.ExecuteFile("/bin/true", "--help"));
             Assert.True(DskShell.ExecuteFile("/bin/true"));
 
-            int nLength = ErrorLog().Length;
+            int nLength = Ui.ErrorLog().Length;
             Assert.False(DskShell.ExecuteFile("/no/such/program", "-x"));
             Assert.False(DskShell.ExecuteFile("/no/such/program"));
-            string strLog = ErrorLog().Substring(nLength);
+            string strLog = Ui.ErrorLog().Substring(nLength);
             Assert.Equal(2, strLog.Split(new[] { "Win32Exception" }, StringSplitOptions.None).Length - 1);
         }
 

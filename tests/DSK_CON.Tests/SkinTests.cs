@@ -47,12 +47,7 @@ namespace DSK_CON.Tests
             lv.Columns.Add("Size", 80, HorizontalAlignment.Right);
             ImageList images = new ImageList();
             images.ImageSize = new Size(16, 16);
-            Bitmap green = new Bitmap(16, 16);
-            using (Graphics g = Graphics.FromImage(green))
-            {
-                g.Clear(Color.Lime);
-            }
-            images.Images.Add(green);
+            images.Images.Add(Ui.Solid(Color.Lime, 16));
             lv.SmallImageList = images;
             lv.LargeImageList = images;
             for (int i = 0; i < 4; i++)

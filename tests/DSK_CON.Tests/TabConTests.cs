@@ -62,20 +62,10 @@ namespace DSK_CON.Tests
             DskTabCon tabs = NewTabs();
             ImageList images = new ImageList();
             images.ImageSize = new Size(12, 12);
-            Bitmap blue = new Bitmap(12, 12);
-            using (Graphics g = Graphics.FromImage(blue))
-            {
-                g.Clear(Color.Blue);
-            }
-            images.Images.Add(blue);
+            images.Images.Add(Ui.Solid(Color.Blue, 12));
             tabs.ImageList = images;
-            Bitmap red = new Bitmap(12, 12);
-            using (Graphics g = Graphics.FromImage(red))
-            {
-                g.Clear(Color.Red);
-            }
             tabs.TabPages[2].ImageIndex = 0;
-            tabs.TabPages[2].Tag = new DskImageItem { Image = red };
+            tabs.TabPages[2].Tag = new DskImageItem { Image = Ui.Solid(Color.Red, 12) };
             using (Form form = Ui.Show(tabs))
             {
                 Bitmap bmp = Ui.Capture(tabs);

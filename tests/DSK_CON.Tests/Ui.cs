@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -57,6 +58,28 @@ namespace DSK_CON.Tests
             typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(c, new object[] { m });
             Application.DoEvents();
+        }
+
+        /// <summary>
+        /// A square picture of one colour.
+        /// </summary>
+        public static Bitmap Solid(Color clr, int nSize)
+        {
+            Bitmap bmp = new Bitmap(nSize, nSize);
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.Clear(clr);
+            }
+            return bmp;
+        }
+
+        /// <summary>
+        /// The text of error.log in the program's folder, where the library logs what it catches.
+        /// </summary>
+        public static string ErrorLog()
+        {
+            string strFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "error.log");
+            return File.Exists(strFile) ? File.ReadAllText(strFile) : "";
         }
 
         /// <summary>
