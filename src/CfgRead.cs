@@ -62,9 +62,9 @@ namespace DSK_CON
 
         public void LoadDefault()
         {
-            // LoadDefault uses the document made by Open, so m_doc is still null if Open was never
-            // called. The root name here has to match g_defaultroot, because GetValueRoot and
-            // GetControlRoot search from /cfgroot.
+            // LoadDefault makes its own document, so it needs no Open first. The root name here has
+            // to match g_defaultroot, because GetValueRoot and GetControlRoot search from /cfgroot.
+            m_doc = new XmlDocument();
             m_doc.LoadXml("<?xml version='1.0' ?><cfgroot/>");
         }
         /// <summary>

@@ -335,7 +335,20 @@ namespace DSK_CON
             MenuItem mi = (MenuItem)sender;
             // Tag holds the index set in CreateMenuSelectSubItem, which is cast directly to the
             // selection mode enum.
-            this.SelectionMode = (DataGridViewSelectionMode)mi.Tag;
+            DataGridViewSelectionMode mode = (DataGridViewSelectionMode)mi.Tag;
+            // Column selection is refused while a column sorts automatically, so such columns
+            // are switched to programmatic sorting first.
+            if (mode == DataGridViewSelectionMode.FullColumnSelect || mode == DataGridViewSelectionMode.ColumnHeaderSelect)
+            {
+                foreach (DataGridViewColumn col in Columns)
+                {
+                    if (col.SortMode == DataGridViewColumnSortMode.Automatic)
+                    {
+                        col.SortMode = DataGridViewColumnSortMode.Programmatic;
+                    }
+                }
+            }
+            this.SelectionMode = mode;
         }
 
         //冻结

@@ -39,10 +39,10 @@ namespace DSK_CON.Sort
             DataGridViewRow xrow = (DataGridViewRow)x;
             DataGridViewRow yrow = (DataGridViewRow)y;
             
-            // A row with a null value compares equal to any row.
+            // A row with a null value sorts before any text, and two null rows compare equal.
             if (xrow.Cells[m_nSortColumn].Value == null || yrow.Cells[m_nSortColumn].Value == null)
             {
-                return 0;
+                return ((xrow.Cells[m_nSortColumn].Value == null ? 0 : 1) - (yrow.Cells[m_nSortColumn].Value == null ? 0 : 1)) * sortOrderModifier;
             }
             int compareResult = System.String.Compare(
                 xrow.Cells[m_nSortColumn].Value.ToString(),

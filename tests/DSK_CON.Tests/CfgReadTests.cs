@@ -30,6 +30,11 @@ namespace DSK_CON.Tests
             Assert.Equal("localhost", cfg2.GetString("Server"));
             Assert.Equal("", cfg2.GetString("Missing"));
             Assert.Equal(1, cfg2.GetValueRoot().ChildNodes.Count);
+
+            CfgRead cfg3 = new CfgRead();
+            cfg3.LoadDefault();
+            cfg3.SetString("Server", "local");
+            Assert.Equal("local", cfg3.GetString("Server"));
         }
 
         [Fact]

@@ -90,6 +90,8 @@ namespace DSK_CON.Tests
                 miMode = Find(gv.GetCellMenu(0, 0), Titles.SelectMode);
                 Assert.True(Find(miMode, Titles.RowHeaderSelect).Checked);
                 Assert.False(Find(miMode, Titles.CellSelect).Checked);
+                Find(miMode, Titles.FullColumnSelect).PerformClick();
+                Assert.Equal(DataGridViewSelectionMode.FullColumnSelect, gv.SelectionMode);
 
                 gv.ClearSelection();
                 Assert.False(Find(gv.GetCellMenu(0, 0), Titles.Copy).Enabled);
@@ -158,7 +160,7 @@ namespace DSK_CON.Tests
         }
 
         [Fact]
-        public void ComparersBreakTiesByTheFirstColumnSkipNullsAndReverse()
+        public void ComparersBreakTiesByTheFirstColumnPutNullsFirstAndReverse()
         {
             DataGridView gv = new DataGridView();
             gv.Columns.Add("id", "Id");
@@ -171,7 +173,8 @@ namespace DSK_CON.Tests
             DataGridViewRow b = gv.Rows[0], a = gv.Rows[1], empty = gv.Rows[2], ten = gv.Rows[3], nine = gv.Rows[4];
 
             Assert.True(new DataGridRowComparer(SortOrder.Ascending, 1).Compare(b, a) > 0);
-            Assert.Equal(0, new DataGridRowComparer(SortOrder.Ascending, 1).Compare(empty, a));
+            Assert.True(new DataGridRowComparer(SortOrder.Ascending, 1).Compare(empty, a) < 0);
+            Assert.True(new DataGridRowComparer(SortOrder.Ascending, 1).Compare(ten, empty) > 0);
             Assert.True(new DataGridRowComparer(SortOrder.Ascending, 1).Compare(ten, nine) < 0);
             Assert.True(new DataGridRowComparer(SortOrder.Descending, 1).Compare(b, a) < 0);
 
