@@ -89,7 +89,6 @@ namespace DSK_CON
         {
             if (bSelect)
             {
-                // The brush and pen made here are never disposed.
                 SolidBrush solidbrush = new SolidBrush(Dsk4Cfg.CfgColor.SelectTabColor);
                 g.FillRectangle(solidbrush, rcbound);
                 Rectangle rcborder = rcbound;
@@ -100,6 +99,8 @@ namespace DSK_CON
                 Pen penOption;
                 penOption = new Pen(Dsk4Cfg.CfgColor.ControlBorderColor);
                 g.DrawRectangle(penOption, rcborder);
+                solidbrush.Dispose();
+                penOption.Dispose();
             }
             else
             {              

@@ -50,6 +50,10 @@ namespace DSK_CON
                                              Color.White,
                 };
             lgClrBrush.InterpolationColors = blend;
+            if (m_bshItem != null)
+            {
+                m_bshItem.Dispose();
+            }
             m_bshItem = lgClrBrush;
         }
 
@@ -94,6 +98,7 @@ namespace DSK_CON
             {
                 SolidBrush sbsh = new SolidBrush(clrForColor);
                 DrawItemTitle(g, rcbound, sbsh, Items[e.Index].ToString(), e.Font);
+                sbsh.Dispose();
             }
         }
     }

@@ -117,6 +117,7 @@ namespace DSK_CON
                 // White is painted first because the gradient colours are partly transparent.
                 g.FillRectangle(Brushes.White, rcbound);
                 g.FillRectangle(lgClrBrush, rcbound);
+                lgClrBrush.Dispose();
                 // Width and height are reduced by 1 so the right and bottom border lines stay
                 // inside the item.
                 g.DrawRectangle(Pens.Black, rcbound.X, rcbound.Y, rcbound.Width - 1, rcbound.Height - 1);
@@ -160,6 +161,7 @@ namespace DSK_CON
             {
                 SolidBrush sbsh = new SolidBrush(clrForColor);
                 DrawItemTitle(g, rcbound, sbsh, Items[e.Index].ToString(), e.Font);
+                sbsh.Dispose();
             }
         }
 

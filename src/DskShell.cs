@@ -34,6 +34,7 @@ namespace DSK_CON
             {
                 Dsk_Error.Error.DoError_Log(e);
             }
+            process.Dispose();
 
             return bRet;
         }
@@ -50,8 +51,10 @@ namespace DSK_CON
             {
                 // Process.Start(string) uses the shell, so documents open with their associated
                 // program.
-                Process process = System.Diagnostics.Process.Start(strPath);
-                bRet = true;
+                using (Process process = System.Diagnostics.Process.Start(strPath))
+                {
+                    bRet = true;
+                }
             }
             catch (System.Exception e)
             {

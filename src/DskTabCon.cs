@@ -47,6 +47,14 @@ namespace DSK_CON
             this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                n_penBorder.Dispose();
+            }
+            base.Dispose(disposing);
+        }
         /// <summary>
         /// 绘制控件
         /// </summary>
@@ -61,7 +69,9 @@ namespace DSK_CON
             base.OnPaint(e);
             {
                 //fill the parent of control
-                e.Graphics.FillRectangle(new SolidBrush(Dsk4Cfg.CfgColor.WinBackgroud), ClientRectangle);
+                SolidBrush bshBack = new SolidBrush(Dsk4Cfg.CfgColor.WinBackgroud);
+                e.Graphics.FillRectangle(bshBack, ClientRectangle);
+                bshBack.Dispose();
 
                 //draw the border of the page area
                 if (SelectedTab != null)

@@ -179,6 +179,7 @@ namespace DSK_CON
                 Pen pen = new Pen(CfgColor.GridHeaderColor);
                 e.Graphics.DrawRectangle(pen, rcb);
                 bsh.Dispose();
+                pen.Dispose();
 
                 SolidBrush sbsh = new SolidBrush(this.ForeColor);
                 rcb.Offset(1, 1);
@@ -236,6 +237,7 @@ namespace DSK_CON
                 Pen pen = new Pen(CfgColor.GridHeaderColor);
                 e.Graphics.DrawRectangle(pen, rc);
                 bsh.Dispose();
+                pen.Dispose();
 
                 SolidBrush sbsh = new SolidBrush(this.ForeColor);
                 if (CfgColor.RowHeaderRowID)
@@ -416,10 +418,11 @@ namespace DSK_CON
                 m_eventSelection = new EventHandler(OnSelectionModeChange);
             }
 
-            // Handlers are attached on every call, and a MenuItem holds each subscription
-            // separately, so the handler is not replaced by later calls.
+            // The submenu is reused, so the handler is detached before it is attached again and
+            // each item keeps a single subscription.
             for (int i = 0; i < g_nSelectionCount; i++)
             {
+                m_menuItemSelection.MenuItems[i].Click -= m_eventSelection;
                 m_menuItemSelection.MenuItems[i].Click += m_eventSelection;
                 m_menuItemSelection.MenuItems[i].Checked = false;
             }

@@ -172,11 +172,10 @@ namespace DSK_CON
         {
             Point[] points = new Point[3];
             // Half the height sets the size. The base is twice that value, so the triangle spans
-            // the full height in width. The offset centres only nWidth, not 2·nWidth, so the arrow
-            // sits to the right of centre.
+            // the full height in width, centred across the rectangle.
             int nWidth = rc.Height / 2;
             points[0].Y = rc.Y;
-            points[0].X = rc.X + (rc.Width - nWidth) / 2; ;
+            points[0].X = rc.X + (rc.Width - nWidth * 2) / 2; ;
             points[1].Y = points[0].Y + nWidth;
             points[1].X = points[0].X + nWidth;
             points[2].Y = points[0].Y ;
@@ -190,7 +189,7 @@ namespace DSK_CON
             // Mirror of DrawArrowDown: the apex is at the top edge and the base is nWidth below
             // it.
             points[0].Y = rc.Y+nWidth;
-            points[0].X = rc.X + (rc.Width - nWidth) / 2; ;
+            points[0].X = rc.X + (rc.Width - nWidth * 2) / 2; ;
             points[1].Y = rc.Y;
             points[1].X = points[0].X + nWidth;
             points[2].Y = rc.Y+nWidth;

@@ -41,9 +41,8 @@ namespace DSK_CON.Skin
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            // ResizeRedraw makes a resize repaint the whole panel, so the clip rectangle matches
-            // the outer edge.
-            ControlPaint.DrawBorder(e.Graphics, e.ClipRectangle, CfgColor.ControlBorderColor, ButtonBorderStyle.Solid);
+            // The border follows the panel's outer edge, whatever part of it is being repainted.
+            ControlPaint.DrawBorder(e.Graphics, ClientRectangle, CfgColor.ControlBorderColor, ButtonBorderStyle.Solid);
         }
     }
 }

@@ -55,6 +55,7 @@ namespace DSK_CON.Skin
             Pen pen         = new Pen(CfgColor.GridHeaderColor);
             e.Graphics.DrawRectangle(pen, rc);
             br.Dispose();
+            pen.Dispose();
 
             SolidBrush br2  = new SolidBrush(ForeColor);
             // After the one-pixel shift back, the extra two pixels move the text slightly below
@@ -156,6 +157,7 @@ namespace DSK_CON.Skin
                     rc, clrTop, clrBottom, 90.0f);
                 g.FillRectangle(br, rc.X, rc.Y, rc.Width - 1, rc.Height - 1);
                 g.DrawRectangle(m_border1, rc.X, rc.Y, rc.Width - 1, rc.Height - 1);
+                br.Dispose();
                 return;
             }
             g.FillRectangle(Brushes.White, rc);
@@ -180,6 +182,7 @@ namespace DSK_CON.Skin
                 rcTemp.Inflate(-1, -1);
                 g.FillRectangle(br, rcTemp);
                 g.DrawRectangle(m_border1, rcTemp);
+                br.Dispose();
                 return;
             }
             g.FillRectangle(Brushes.White, rc);
@@ -198,8 +201,7 @@ namespace DSK_CON.Skin
             bool bChecked       = (e.ItemState & ListViewItemStates.Hot) == ListViewItemStates.Hot ||
                 (e.ItemState & ListViewItemStates.Focused) == ListViewItemStates.Focused;
 
-            Pen pen             = new Pen(CfgColor.GridColor);
-            if (bChecked) pen   = new Pen(CfgColor.ControlBorderColor);
+            Pen pen             = new Pen(bChecked ? CfgColor.ControlBorderColor : CfgColor.GridColor);
 
             if (bSelect)
             {
@@ -220,6 +222,7 @@ namespace DSK_CON.Skin
                 br.Dispose();
             }
             e.Graphics.DrawRectangle(pen, rcText);
+            pen.Dispose();
             rcText.Offset(1, 2);
             // Only the first column shows the item image and check box, and its text moves right
             // past them.

@@ -96,17 +96,19 @@ namespace DSK_CON.Tests
             Assert.True(Black(rightF, 1, 10));
             Assert.False(Black(rightF, 1, 1));
 
-            // Down: a 20 square gives (5,0), (15,10), (25,0); up mirrors it: (5,10), (15,0), (25,10).
+            // Down: a 20 square gives (0,0), (10,10), (20,0); up mirrors it: (0,10), (10,0), (20,10).
             Bitmap down = Draw(g => GDIPlus.DrawArrowDown(g, new Rectangle(0, 0, 20, 20), Brushes.Black));
-            Assert.True(Black(down, 15, 2));
-            Assert.True(Black(down, 22, 1));
-            Assert.False(Black(down, 15, 12));
-            Assert.False(Black(down, 6, 8));
+            Assert.True(Black(down, 10, 2));
+            Assert.True(Black(down, 18, 1));
+            Assert.False(Black(down, 22, 1));
+            Assert.False(Black(down, 10, 12));
+            Assert.False(Black(down, 1, 8));
             Bitmap up = Draw(g => GDIPlus.DrawArrowUp(g, new Rectangle(0, 0, 20, 20), Brushes.Black));
-            Assert.True(Black(up, 15, 8));
-            Assert.True(Black(up, 22, 9));
-            Assert.False(Black(up, 15, 12));
-            Assert.False(Black(up, 6, 2));
+            Assert.True(Black(up, 10, 8));
+            Assert.True(Black(up, 18, 9));
+            Assert.False(Black(up, 22, 9));
+            Assert.False(Black(up, 10, 12));
+            Assert.False(Black(up, 1, 2));
         }
     }
 }
