@@ -161,12 +161,12 @@ namespace DSK_CON
             }
             else
             {
-                XmlNode accountroot = m_doc.CreateElement("Value");
+                XmlNode valueroot = m_doc.CreateElement("Value");
                 // This needs a document element. After a failed Open and no LoadDefault,
                 // DocumentElement is null and this throws.
-                m_doc.DocumentElement.AppendChild(accountroot);
+                m_doc.DocumentElement.AppendChild(valueroot);
 
-                return accountroot;
+                return valueroot;
             }
         }
         #endregion
@@ -344,20 +344,20 @@ namespace DSK_CON
         /// </summary>
         public ColumnHeader[] GetListViewInfo(string strName)
         {
-            ColumnHeader[] headerArrary = null;
+            ColumnHeader[] headerArray = null;
             XmlNode pNode = GetControlNode(strName);
             if (pNode == null)
             {
-                return headerArrary ;
+                return headerArray ;
             }
             XmlNodeList pNodeList = pNode.ChildNodes;
             int nCount = pNodeList.Count; 
             if (nCount == 0 )
             {
-                return headerArrary;
+                return headerArray;
             }
 
-            headerArrary = new ColumnHeader[nCount];
+            headerArray = new ColumnHeader[nCount];
 
             ColumnHeader header;
             XmlNode pItemNode;
@@ -370,9 +370,9 @@ namespace DSK_CON
                 header = new ColumnHeader();
                 header.Text = strItemName;
                 header.Width = nWidth;
-                headerArrary[i] = header;
+                headerArray[i] = header;
             }
-            return headerArrary;
+            return headerArray;
 
         }
         /// <summary>

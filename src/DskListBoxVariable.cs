@@ -138,7 +138,7 @@ namespace DSK_CON
             Rectangle rcbound = e.Bounds;
             Graphics g = e.Graphics;
 
-            Color clrForColor = e.ForeColor;
+            Color clrForeColor = e.ForeColor;
 
             bool bSelected = (e.State & DrawItemState.Selected) == DrawItemState.Selected;
             DrawItemBackGround(g, rcbound, bSelected);
@@ -155,11 +155,11 @@ namespace DSK_CON
 
             if (bSelected)
             {
-                clrForColor = Color.Black;
+                clrForeColor = Color.Black;
             }
             if (e.Index != -1)
             {
-                SolidBrush sbsh = new SolidBrush(clrForColor);
+                SolidBrush sbsh = new SolidBrush(clrForeColor);
                 DrawItemTitle(g, rcbound, sbsh, Items[e.Index].ToString(), e.Font);
                 sbsh.Dispose();
             }

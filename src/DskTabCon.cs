@@ -22,7 +22,7 @@ namespace DSK_CON
         /// </summary>
         private Brush m_PageItemBk = Brushes.White;
         private StringFormat m_PageItemSF ;
-        private Pen n_penBorder;
+        private Pen m_penBorder;
         /// <summary>
         /// Width in pixels of the close hotspot. Drawing and hit-testing both rely on it.
         /// </summary>
@@ -37,7 +37,7 @@ namespace DSK_CON
             this.DrawMode = TabDrawMode.OwnerDrawFixed;
             m_PageItemSF = new StringFormat();
             m_PageItemSF.LineAlignment = StringAlignment.Center;
-            n_penBorder = new Pen(Dsk4Cfg.CfgColor.ControlBorderColor);
+            m_penBorder = new Pen(Dsk4Cfg.CfgColor.ControlBorderColor);
             // With UserPaint set, OnPaint draws the whole control including the tab headers. The
             // OwnerDrawFixed path in OnDrawItem may then never run.
             this.SetStyle(ControlStyles.UserPaint, true);
@@ -51,7 +51,7 @@ namespace DSK_CON
         {
             if (disposing)
             {
-                n_penBorder.Dispose();
+                m_penBorder.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -79,14 +79,14 @@ namespace DSK_CON
                     Rectangle rc = DisplayRectangle;
                     // The page display rectangle is grown by the 3D border size so the frame is
                     // drawn just outside the page content.
-                    int nInfation = SystemInformation.Border3DSize.Width ;              
-                    rc.Inflate(nInfation, nInfation);
+                    int nInflation = SystemInformation.Border3DSize.Width ;              
+                    rc.Inflate(nInflation, nInflation);
                     TabPage tp = SelectedTab;
                     if (tp != null)
                     {
                         rc.Width -= 2;
                         rc.Height -= 2;
-                        e.Graphics.DrawRectangle(n_penBorder, rc);
+                        e.Graphics.DrawRectangle(m_penBorder, rc);
                     }
                 }
 
@@ -156,7 +156,7 @@ namespace DSK_CON
             //draw border
             if (bSelect)
             {
-                g.DrawPolygon(n_penBorder, points);
+                g.DrawPolygon(m_penBorder, points);
                 Pen penTemp = new Pen(tp.BackColor);
                 if (this.Alignment == TabAlignment.Top)
                 {
@@ -309,8 +309,8 @@ namespace DSK_CON
             {
                 // Returning false from the callback keeps the tab. With no callback set, the tab
                 // is always removed.
-                bool bSty = this.PreRemoveTabPage(i);
-                if (bSty == false)
+                bool bRemove = this.PreRemoveTabPage(i);
+                if (bRemove == false)
                 {
                     return;
                 }

@@ -198,10 +198,10 @@ namespace DSK_CON.Skin
             bool bSelect        = (e.ItemState & ListViewItemStates.Selected) == ListViewItemStates.Selected;
             // Hot or focused rows are framed in the control border colour instead of the grid
             // colour.
-            bool bChecked       = (e.ItemState & ListViewItemStates.Hot) == ListViewItemStates.Hot ||
+            bool bHotOrFocused  = (e.ItemState & ListViewItemStates.Hot) == ListViewItemStates.Hot ||
                 (e.ItemState & ListViewItemStates.Focused) == ListViewItemStates.Focused;
 
-            Pen pen             = new Pen(bChecked ? CfgColor.ControlBorderColor : CfgColor.GridColor);
+            Pen pen             = new Pen(bHotOrFocused ? CfgColor.ControlBorderColor : CfgColor.GridColor);
 
             if (bSelect)
             {

@@ -14,11 +14,11 @@ namespace DSK_CON.Sort
         }
         public override int DskCompare(object x, object y)
         {
-            DataGridViewRow s = (DataGridViewRow)x;
-            DataGridViewRow r = (DataGridViewRow)y;
+            DataGridViewRow xrow = (DataGridViewRow)x;
+            DataGridViewRow yrow = (DataGridViewRow)y;
             double d1, d2;
-            d1 = Convert.ToDouble(s.Cells[this.m_nSortColumn].Value);
-            d2 = Convert.ToDouble(r.Cells[this.m_nSortColumn].Value);
+            d1 = Convert.ToDouble(xrow.Cells[this.m_nSortColumn].Value);
+            d2 = Convert.ToDouble(yrow.Cells[this.m_nSortColumn].Value);
             int nRet = 0;
             // NaN is neither greater nor less than any value, so it compares equal to everything,
             // and the order of such rows is unpredictable.
