@@ -290,10 +290,9 @@ namespace DSK_CON
             }
 
             Rectangle rcTab = GetTabRect(nSelect);
-            // The hit area is shifted down 2 pixels, unlike the drawn X. Its width is fixed at 15
-            // and has to be kept in step with g_nCloseHotWidth.
+            // The hit area is shifted down 2 pixels, unlike the drawn X.
             rcTab.Offset(rcTab.Width - g_nCloseHotWidth, 2);
-            rcTab.Width = 15;
+            rcTab.Width = g_nCloseHotWidth;
             if (rcTab.Contains(xy))
             {
                 CloseTab(nSelect);

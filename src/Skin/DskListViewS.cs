@@ -40,8 +40,8 @@ namespace DSK_CON.Skin
             // Two points above the configured size makes rows taller than the drawn text, leaving
             // room for the cell border and the downward offsets used when drawing.
             Font                = new Font(CfgColor.FontFamily, CfgColor.FontSize + 2);
-            m_border1           = new Pen(Color.FromArgb(125, 162, 206));
-            m_border2           = new Pen(Color.FromArgb(233, 242, 253));
+            m_border1           = new Pen(CfgColor.ControlBorderColor);
+            m_border2           = new Pen(CfgColor.WinBackgroud);
         }
         protected override void OnDrawColumnHeader(DrawListViewColumnHeaderEventArgs e)
         {
