@@ -11,10 +11,7 @@ namespace DSK_CON
         /// </summary>
         public static int StrsToHex(string Hexs, int i)
         {
-            string sHex         = Hexs.Substring(i * 2, 2);
-            string strHex       = "0x" + sHex;
-            int nHex            = Convert.ToInt32(strHex, 16);
-            return nHex;
+            return Convert.ToInt32("0x" + Hexs.Substring(i * 2, 2), 16);
         }
     }
 }

@@ -147,7 +147,7 @@ namespace DSK_CON
             {
                 brush = new SolidBrush(Dsk4Cfg.CfgColor.TabColor);
             }
-            g.FillPolygon(brush, points); ;
+            g.FillPolygon(brush, points);
             brush.Dispose();
             // After the fill, the closing point is collapsed onto points[5], so the outline leaves
             // out the side facing the page. That keeps the selected tab open toward its page.

@@ -134,7 +134,7 @@ namespace DSK_CON
             // Y+17). Coordinates are truncated to int.
             Point[] points = new Point[3];
             int nWidth = (int)rcF.Width;
-            points[0].X = (int)rcF.X; ;
+            points[0].X = (int)rcF.X;
             points[0].Y = (int)(rcF.Y + (rcF.Height - nWidth * 2) / 2);
             points[1].X = points[0].X + nWidth;
             points[1].Y = points[0].Y + nWidth;
@@ -152,7 +152,7 @@ namespace DSK_CON
         {
             Point[] points = new Point[3];
             int nWidth = rc.Width;
-            points[0].X = rc.X; ;
+            points[0].X = rc.X;
             // Same shape as the RectangleF overload, using integer arithmetic. If the height is
             // less than twice the width, the arrow overflows the rectangle vertically.
             points[0].Y = rc.Y + (rc.Height - nWidth * 2) / 2;
@@ -175,7 +175,7 @@ namespace DSK_CON
             // the full height in width, centred across the rectangle.
             int nWidth = rc.Height / 2;
             points[0].Y = rc.Y;
-            points[0].X = rc.X + (rc.Width - nWidth * 2) / 2; ;
+            points[0].X = rc.X + (rc.Width - nWidth * 2) / 2;
             points[1].Y = points[0].Y + nWidth;
             points[1].X = points[0].X + nWidth;
             points[2].Y = points[0].Y ;
@@ -189,7 +189,7 @@ namespace DSK_CON
             // Mirror of DrawArrowDown: the apex is at the top edge and the base is nWidth below
             // it.
             points[0].Y = rc.Y+nWidth;
-            points[0].X = rc.X + (rc.Width - nWidth * 2) / 2; ;
+            points[0].X = rc.X + (rc.Width - nWidth * 2) / 2;
             points[1].Y = rc.Y;
             points[1].X = points[0].X + nWidth;
             points[2].Y = rc.Y+nWidth;

@@ -48,9 +48,7 @@ namespace DSK_CON.Print
         }
         public string GetSubItem(XmlNode pPage, String strName )
         {
-            String strPath = String.Format("{0}",strName );
-
-            XmlNode pNode = pPage.SelectSingleNode(strPath);
+            XmlNode pNode = pPage.SelectSingleNode(strName);
             if (pNode != null)
             {
 
