@@ -31,10 +31,10 @@ namespace DSK_CON
 
         #region 配置文件操作接口函数
         /// <summary>
-        /// 加装配置文件
+        /// 加载配置文件
         /// </summary>
-        /// <param name="strFullPath">配制文件全路径</param>
-        /// <returns>是否加装成功</returns>
+        /// <param name="strFullPath">配置文件全路径</param>
+        /// <returns>是否加载成功</returns>
         public bool Open(string strFullPath)
         {
             // A fresh document replaces the old one even if loading fails, so after a false return
@@ -149,7 +149,7 @@ namespace DSK_CON
         /// <summary>
         /// 得到Value项根节点
         /// </summary>
-        /// <returns>Vvalue项根节点</returns>
+        /// <returns>Value项根节点</returns>
         public XmlNode GetValueRoot()
         {
             String strPath = String.Format("/{0}/Value",g_defaultroot);
@@ -268,7 +268,7 @@ namespace DSK_CON
         /// <summary>
         /// 解析DataGridView列表控件的列表头，以使得具有可以保存列表头尺寸的功能
         /// </summary>
-        /// <param name="gv">GridView果列表控件</param>
+        /// <param name="gv">GridView列表控件</param>
         public void GetListViewInfo(DataGridView gv)
         {
             // The grid's Name property is used as the XML element name, so it must be a valid,

@@ -16,7 +16,7 @@ namespace DSK_CON
         /// <param name="y">窗体y坐标</param>
         /// <param name="width">宽度.</param>
         /// <param name="height">高度</param>
-        /// <param name="Cornerradius">圆角度</param>
+        /// <param name="cornerradius">圆角度</param>
         /// <returns>路径对象.</returns>
         public static GraphicsPath CreateRoundRectPath(int x, int y, int width, int height, int cornerradius)
         {
@@ -146,7 +146,7 @@ namespace DSK_CON
         /// 绘制一个x＝2,width=7的向右箭头
         /// </summary>
         /// <param name="g"></param>
-        /// <param name="rcF">区域矩形，区域如果是正方形，width最好是7的整数</param>
+        /// <param name="rc">区域矩形，区域如果是正方形，width最好是7的整数</param>
         /// <param name="pBsh"></param>
         public static void DrawArrowRright(Graphics g, Rectangle rc, Brush pBsh)
         {
@@ -166,7 +166,7 @@ namespace DSK_CON
         /// 绘制一个x＝2,width=7的向下箭头
         /// </summary>
         /// <param name="g"></param>
-        /// <param name="rcF">区域矩形，区域如果是正方形，width最好是7的整数</param>
+        /// <param name="rc">区域矩形，区域如果是正方形，width最好是7的整数</param>
         /// <param name="pBsh"></param>
         public static void DrawArrowDown(Graphics g, Rectangle rc, Brush pBsh)
         {
